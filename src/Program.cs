@@ -36,6 +36,7 @@ namespace internetStat
             try
             {
                 getWebsite();
+                ping?.Dispose();
                 ping = new Ping();
                 reply = ping.Send(website, 1000);
                 if (reply.Status != IPStatus.Success)
@@ -94,8 +95,17 @@ namespace internetStat
         public static void log()
         {
             // doLog.txt is read on every cycle, so edits take effect without a restart; only "yes"
-            // in any case, with no surrounding whitespace, turns logging on.
-            string doOrNot = File.ReadAllText("doLog.txt");
+            // in any case, with no surrounding whitespace, turns logging on, and a missing or
+            // unreadable file turns it off.
+            string doOrNot;
+            try
+            {
+                doOrNot = File.ReadAllText("doLog.txt");
+            }
+            catch (Exception)
+            {
+                doOrNot = "";
+            }
             if(doOrNot.ToLower() == "yes")
             { 
                 doLog = true;
@@ -108,13 +118,13 @@ namespace internetStat
 
         public static void getWebsite()
         {
-            // The header written by Main is the exact text compared here; any other file content
-            // has its first 70 characters dropped and the remainder is used as the host name.
-            if (File.ReadAllText("pingThis.txt") != "ENTER A PREFERRED URL TO PING BELOW. EXCLUDE 'HTTP://' or 'HTTPS://'")
+            // The header written by Main alone, with surrounding whitespace trimmed, means the
+            // default host; otherwise the text after the header, or the whole file where the
+            // header is gone, is trimmed and used as the host name.
+            string text = File.ReadAllText("pingThis.txt").Trim();
+            if (text != "ENTER A PREFERRED URL TO PING BELOW. EXCLUDE 'HTTP://' or 'HTTPS://'")
             {
-                // Remove(0, 70) throws if the file holds fewer than 70 characters; that exception
-                // lands in stat's catch and is reported as a disconnection.
-                website = (File.ReadAllText("pingThis.txt")).Remove(0, 70);
+                website = (text.StartsWith("ENTER A PREFERRED URL TO PING BELOW. EXCLUDE 'HTTP://' or 'HTTPS://'") ? text.Remove(0, 68) : text).Trim();
             }
             else
             {

@@ -54,22 +54,24 @@ namespace internetStat.Tests
         [Fact]
         public void DisconnectedCheckLogsTheError()
         {
-            Folder("localhost");
+            Folder("");
             File.WriteAllText("doLog.txt", "yes");
             Program.stat();
             Assert.Matches(@"^\n --LOGINFO: .+ : DISCONNECTED$", File.ReadAllText("log.txt"));
-            Assert.StartsWith("\n ERRORINFO: System.ArgumentOutOfRangeException", File.ReadAllText("errors.txt"));
+            Assert.StartsWith("\n ERRORINFO: System.ArgumentNullException", File.ReadAllText("errors.txt"));
         }
 
-        [Fact]
-        public void GetWebsiteReadsTheHostAfterTheHeader()
+        [Theory]
+        [InlineData(header, "google.com")]
+        [InlineData(header + "\r\nlocalhost", "localhost")]
+        [InlineData(header + "\nlocalhost\n", "localhost")]
+        [InlineData(header + " localhost", "localhost")]
+        [InlineData("localhost", "localhost")]
+        public void GetWebsiteReadsTheHostAfterTheHeader(string pingThis, string expected)
         {
-            Folder(header);
+            Folder(pingThis);
             Program.getWebsite();
-            Assert.Equal("google.com", Program.website);
-            File.WriteAllText("pingThis.txt", header + "\r\nlocalhost");
-            Program.getWebsite();
-            Assert.Equal("localhost", Program.website);
+            Assert.Equal(expected, Program.website);
         }
 
         [Theory]
