@@ -21,10 +21,10 @@ namespace internetStat
         /// </summary>
         public static void beep()
         {
-            int num = 3;
-            while(num > 0)
+            int beepsLeft = 3;
+            while(beepsLeft > 0)
             {
-                num--;
+                beepsLeft--;
                 Console.Beep();
             }
 
